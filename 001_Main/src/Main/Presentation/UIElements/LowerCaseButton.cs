@@ -1,0 +1,12 @@
+using Xamarin.Forms;
+
+namespace brivinix.Src.Main.Presentation.UIElements
+{
+    public class LowerCaseButton : Button
+    {
+
+        public LowerCaseButton()
+        {
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using brivinix.Src.Main.Presentation.Pages;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+
+namespace brivinix.Droid
+{
+    public class CustomSearchBarRenderer : SearchBarRenderer
+    {
+        public CustomSearchBarRenderer()
+        {
+        }
+
+        protected override void OnElementChanged(ElementChangedEventArgs<SearchBar> e)
+        {
+            base.OnElementChanged(e);
+            if (e.OldElement != null || this.Element == null)
+            {
+                return;
+            }
+            if ((int)Android.OS.Build.VERSION.SdkInt >= 24)
+            {
+                //erspart einem die einstellung der Radii 
+                Element.HeightRequest = 42;
+            }
+        }
+    }
+}

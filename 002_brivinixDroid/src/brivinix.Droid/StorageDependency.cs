@@ -1,0 +1,52 @@
+using System;
+using System.IO;
+using brivinix.Src.Main.Data;
+using Java.IO;
+
+namespace brivinix.Droid
+{
+    public class StorageDependency : IStorageDependency
+    {
+        public StorageDependency()
+        {
+        }
+
+
+
+        /// <summary>
+        /// Erzeugt aus einem Byte[] eine Datei abhängig vom Typ
+        /// </summary>
+        /// <param name="inputArray">Byte Array aus Datenbank</param>
+        /// <param name="ID">ID der Datei</param>
+        /// <param name="Type">Dateierweiterung</param>
+        public async void StoreFileByteArray(byte[] inputArray, string ID, string Type)
+        {
+            string picturePath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+            string FileName = Path.Combine(picturePath, ID + Type);
+
+            using (var fileoutput = new FileOutputStream(FileName))
+            {
+                await fileoutput.WriteAsync(inputArray);
+            }
+
+        }
+
+        public string GetFilePath(string ID, string Type)
+        {
+            string picturePath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+            string FileName = Path.Combine(picturePath, ID + Type);
+            return FileName;
+        }
+
+        public string GetDBFilePath(string ID)
+        {
+            string picturePath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+            return Path.Combine(picturePath, ID);
+        }
+
+        public string GetBaseUrl()
+        {
+            return "file:///android_asset/";
+        }
+    }
+}
