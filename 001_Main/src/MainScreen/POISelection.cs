@@ -103,7 +103,7 @@ namespace brivinix.Src.Main.Presentation.Views
 
         private void InitialLoadSource()
         {
-            var list = mainCategory.Type == MainCategory.Types.DIRECT
+            var list = mainCategory.Type == CategoryType.SINGLE
                 ? ListTools<IPointOfInterest>.EnumerableToList(ContentManager.Instance.GetPointsOfInterestGroup(mainCategory.id))
                 : new List<IPointOfInterest>();
             dataSource = new DataRepository<IPointOfInterest>(list);
@@ -281,7 +281,6 @@ namespace brivinix.Src.Main.Presentation.Views
                     FontAttributes = FontAttributes.Bold
                 };
                 moreButton.Clicked += (sender, args) => { ForwardPagination(); };
-                stackLayout.Children.Add(moreButton);
                 viewList.Add(moreButton);
             }
 

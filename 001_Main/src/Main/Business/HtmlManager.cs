@@ -61,7 +61,7 @@ namespace brivinix.Main.Business
             return GetLocalWebSource(LoadJsonHtml(), this.poi);
         }
 
-        public static HtmlWebViewSource GetLocalWebSource(string html, IPointOfInterest poi)
+        public static HtmlWebViewSource GetLocalWebSource(string html, IPointOfInterest poi = null)
         {
                 var jqueryScript = "<script src=\"script/jquery.js\"></script>";
                 //remove scripts which are only needed for standard mode

@@ -8,7 +8,6 @@ using brivinix.Src.Main.Business;
 using brivinix.Src.Main.Data;
 
 using brivinix.Main.Business;
-using brivinix.Main.Presentation.Views;
 using brivinix.Src.Main.Presentation.UIElements;
 
 namespace brivinix.Src.Main.Presentation.Views

@@ -9,7 +9,6 @@ using Position = Xamarin.Forms.Maps.Position;
 
 using brivinix.Src.Main.Presentation.UIElements;
 using brivinix.Main.Business;
-using brivinix.Main.Presentation.Views;
 using brivinix.Src.Main.Data;
 using brivinix.Src.Main.Business;
 
@@ -48,7 +47,7 @@ namespace brivinix.Src.Main.Presentation.Views
 
 		void POIDataSourceSetup()
 		{
-			var list = mainCategory.Type == MainCategoryType.POI ? ListTools<IPointOfInterest>.EnumerableToList(ContentManager.Instance.GetPointsOfInterestGroup(mainCategory.id)): new List<IPointOfInterest>();
+			var list = mainCategory.Type == CategoryType.SINGLE ? ListTools<IPointOfInterest>.EnumerableToList(ContentManager.Instance.GetPointsOfInterestGroup(mainCategory.id)): new List<IPointOfInterest>();
             poiDataSource = new DataRepository<IPointOfInterest>(list);
             foreach (MainCategory subCat in mainCategory.subCategories) {
                 List<IPointOfInterest> pois = ListTools<IPointOfInterest>.EnumerableToList(ContentManager.Instance.GetPointsOfInterestGroup(subCat.id));

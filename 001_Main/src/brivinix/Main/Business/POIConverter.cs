@@ -19,9 +19,10 @@ namespace brivinix.Src.Main.Business
         {
             var converted = new T();
 
-            foreach (var property in typeof(T).GetFields())
+            foreach (var property in typeof(T).GetProperties())
             {
-                property.SetValue(converted, property.GetValue(poi));
+                if (property.CanWrite)
+                    property.SetValue(converted, property.GetValue(poi));
             }
 
             return converted;

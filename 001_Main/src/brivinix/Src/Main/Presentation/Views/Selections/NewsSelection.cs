@@ -6,7 +6,6 @@ using brivinix.Main.Presentation.UIElements;
 using brivinix.Src.Main.Business;
 using brivinix.Src.Main.Data;
 using brivinix.Src.Main.Presentation.UIElements;
-using brivinix.Src.Main.Presentation.ViewModels;
 using Xamarin.Forms;
 
 namespace brivinix.Src.Main.Presentation.Views
@@ -203,6 +202,7 @@ namespace brivinix.Src.Main.Presentation.Views
                     alertDict[id] = pois;
                 }
             }
+            dataSource.RemoveFilter(new POIConstrictionOnlyFilter());
             return alertDict;
         }
 
