@@ -22,6 +22,7 @@ using brivinix.Main.Presentation.UIElements;
 
 //als CustomRenderer
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(CustomMap), typeof(brivinix.Droid.CustomMapRenderer))]
 namespace brivinix.Droid
 {
 

@@ -1,7 +1,7 @@
-using brivinix.Src.Main.Presentation.Pages;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(SearchBar), typeof(brivinix.Droid.CustomSearchBarRenderer))]
 namespace brivinix.Droid
 {
     public class CustomSearchBarRenderer : SearchBarRenderer

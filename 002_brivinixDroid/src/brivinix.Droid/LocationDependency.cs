@@ -2,6 +2,7 @@ using Android.Locations;
 using Xamarin.Forms;
 using brivinix.Main.Business;
 
+[assembly: Dependency(typeof(brivinix.Droid.LocationDependency))]
 namespace brivinix.Droid
 {
     public class LocationDependency : ILocationDependency

@@ -3,6 +3,7 @@ using System.IO;
 using brivinix.Src.Main.Data;
 using Java.IO;
 
+[assembly: Xamarin.Forms.Dependency(typeof(brivinix.Droid.StorageDependency))]
 namespace brivinix.Droid
 {
     public class StorageDependency : IStorageDependency

@@ -9,7 +9,6 @@ using Android.Content;
 using Android.Webkit;
 using System.Runtime.Serialization.Json;
 using Android.Graphics;
-using brivinix.Src.Main.Infrastructure.HtmlBuilder;
 using Android.Views;
 using Android.Widget;
 using Android.Runtime;

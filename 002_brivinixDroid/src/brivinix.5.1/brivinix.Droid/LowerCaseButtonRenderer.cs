@@ -1,13 +1,12 @@
-using Android.Bluetooth;
 using Android.Content;
 using Android.Runtime;
-using Android.Util;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using brivinix.Droid;
 using Android.Views;
 using Android.Widget;
 
+[assembly: ExportRenderer(typeof(brivinix.Src.Main.Presentation.UIElements.LowerCaseButton), typeof(LowerCaseButtonRenderer))]
 namespace brivinix.Droid
 {
     public class LowerCaseButtonRenderer : ButtonRenderer
