@@ -48,7 +48,7 @@ namespace Android.OS
     {
     }
 
-    public enum BuildVersionCodes { M = 23, N = 24, O = 26, P = 28 }
+    public enum BuildVersionCodes { P = 28 }
 
     public static class Build
     {

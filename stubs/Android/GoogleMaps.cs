@@ -180,7 +180,6 @@ namespace Android.Gms.Maps
         public int MapType { get; set; }
         public UiSettings UiSettings { get; } = new UiSettings();
         public MapStyleOptions Style { get; private set; }
-        public LatLng CameraTarget { get; private set; }
         public List<Marker> Markers { get; } = new List<Marker>();
         public List<Polyline> Polylines { get; } = new List<Polyline>();
 
@@ -228,7 +227,6 @@ namespace Android.Gms.Maps
         // The camera moves to the target: the map tells its listeners, then comes to rest.
         public void MoveCamera(LatLng target)
         {
-            CameraTarget = target;
             CameraMoveStarted?.Invoke(this, new CameraMoveStartedEventArgs());
             CameraChange?.Invoke(this, new CameraChangeEventArgs());
             cameraIdleListener?.OnCameraIdle();

@@ -79,14 +79,12 @@ namespace Xamarin.Forms
 
     public class VisualElement : Element
     {
-        public Color BackgroundColor { get => Get(Color.Default); set => Set(value); }
+        public Color BackgroundColor { get => Get<Color>(); set => Set(value); }
         public double HeightRequest { get => Get(-1d); set => Set(value); }
         public double WidthRequest { get => Get(-1d); set => Set(value); }
         public double Opacity { get => Get(1d); set => Set(value); }
         public bool IsVisible { get => Get(true); set => Set(value); }
         public bool IsEnabled { get => Get(true); set => Set(value); }
-        public double X { get => Get(0d); private set => Set(value); }
-        public double Y { get => Get(0d); private set => Set(value); }
         public double Width { get => Get(-1d); private set => Set(value); }
         public double Height { get => Get(-1d); private set => Set(value); }
         public Style Style { get => Get<Style>(); set => Set(value); }
@@ -94,8 +92,6 @@ namespace Xamarin.Forms
         // The platform gives an element its place on the screen.
         public void Layout(Rectangle bounds)
         {
-            X = bounds.X;
-            Y = bounds.Y;
             Width = bounds.Width;
             Height = bounds.Height;
         }
@@ -110,12 +106,10 @@ namespace Xamarin.Forms
 
     public class Style
     {
-        public Type TargetType { get; }
         public IList<Setter> Setters { get; } = new List<Setter>();
 
         public Style(Type targetType)
         {
-            TargetType = targetType;
         }
     }
 

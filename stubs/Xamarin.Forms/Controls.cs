@@ -16,7 +16,7 @@ namespace Xamarin.Forms
         public static readonly BindableProperty FontFamilyProperty = new BindableProperty(nameof(FontFamily));
 
         public string Text { get => Get<string>(); set => Set(value); }
-        public Color TextColor { get => Get(Color.Default); set => Set(value); }
+        public Color TextColor { get => Get<Color>(); set => Set(value); }
         public double FontSize { get => Get(14d); set => Set(value); }
         public string FontFamily { get => Get<string>(); set => Set(value); }
         public FontAttributes FontAttributes { get => Get<FontAttributes>(); set => Set(value); }
@@ -28,7 +28,7 @@ namespace Xamarin.Forms
     public class Button : View
     {
         public string Text { get => Get<string>(); set => Set(value); }
-        public Color TextColor { get => Get(Color.Default); set => Set(value); }
+        public Color TextColor { get => Get<Color>(); set => Set(value); }
         public double FontSize { get => Get(14d); set => Set(value); }
         public FontAttributes FontAttributes { get => Get<FontAttributes>(); set => Set(value); }
 
@@ -178,7 +178,7 @@ namespace Xamarin.Forms
 
     public class ActivityIndicator : View
     {
-        public Color Color { get => Get(Color.Default); set => Set(value); }
+        public Color Color { get => Get<Color>(); set => Set(value); }
         public bool IsRunning { get => Get(false); set => Set(value); }
     }
 }

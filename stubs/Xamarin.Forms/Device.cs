@@ -78,8 +78,6 @@ namespace Xamarin.Forms
         }
     }
 
-    public enum DependencyFetchTarget { GlobalInstance, NewInstance }
-
     public static class DependencyService
     {
         static readonly List<Type> implementors = new List<Type>();
@@ -105,16 +103,12 @@ namespace Xamarin.Forms
             }
         }
 
-        public static T Get<T>(DependencyFetchTarget fetchTarget = DependencyFetchTarget.GlobalInstance) where T : class
+        public static T Get<T>() where T : class
         {
             var implementor = implementors.LastOrDefault(t => typeof(T).IsAssignableFrom(t));
             if (implementor == null)
             {
                 return null;
-            }
-            if (fetchTarget == DependencyFetchTarget.NewInstance)
-            {
-                return (T)Activator.CreateInstance(implementor);
             }
             if (!instances.TryGetValue(implementor, out var instance))
             {

@@ -10,7 +10,6 @@ namespace Xamarin.Forms
         public double G { get; }
         public double B { get; }
         public double A { get; }
-        bool isDefault;
 
         public Color(double r, double g, double b, double a = 1)
         {
@@ -18,10 +17,8 @@ namespace Xamarin.Forms
             G = g;
             B = b;
             A = a;
-            isDefault = false;
         }
 
-        public static Color Default => new Color { isDefault = true };
         public static Color Transparent => new Color(1, 1, 1, 0);
         public static Color White => new Color(1, 1, 1);
         public static Color Black => new Color(0, 0, 0);
@@ -34,15 +31,6 @@ namespace Xamarin.Forms
             return hex.Length == 8
                 ? new Color(Part(2) / 255.0, Part(4) / 255.0, Part(6) / 255.0, Part(0) / 255.0)
                 : new Color(Part(0) / 255.0, Part(2) / 255.0, Part(4) / 255.0);
-        }
-
-        public override string ToString()
-        {
-            if (isDefault)
-            {
-                return "default";
-            }
-            return A == 0 ? "transparent" : string.Format("#{0:X2}{1:X2}{2:X2}", (int)Math.Round(R * 255), (int)Math.Round(G * 255), (int)Math.Round(B * 255));
         }
     }
 
