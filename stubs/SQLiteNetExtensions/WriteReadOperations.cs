@@ -191,10 +191,10 @@ namespace SQLiteNetExtensions.Extensions
             private static Relationship Create(SQLiteConnection conn, Type parentType, PropertyInfo p, ManyToManyAttribute attr)
             {
                 var rel = new Relationship { Property = p, Attribute = attr };
-                rel.ChildType = p.PropertyType.IsArray ? p.PropertyType.GetElementType() : p.PropertyType.GetGenericArguments().FirstOrDefault();
+                rel.ChildType = p.PropertyType.GetGenericArguments().FirstOrDefault();
                 if (rel.ChildType == null)
                 {
-                    throw new NotSupportedException("[ManyToMany] property " + p.Name + " must be a List<T> or an array.");
+                    throw new NotSupportedException("[ManyToMany] property " + p.Name + " must be a List<T>.");
                 }
                 rel.ChildMapping = conn.GetMapping(rel.ChildType);
                 rel.Intermediate = conn.GetMapping(attr.IntermediateType);
@@ -235,16 +235,12 @@ namespace SQLiteNetExtensions.Extensions
 
             public object MakeCollection(List<object> children)
             {
-                Array array = Array.CreateInstance(ChildType, children.Count);
-                for (int i = 0; i < children.Count; i++)
+                var list = (IList)Activator.CreateInstance(Property.PropertyType);
+                foreach (object child in children)
                 {
-                    array.SetValue(children[i], i);
+                    list.Add(child);
                 }
-                if (Property.PropertyType.IsArray)
-                {
-                    return array;
-                }
-                return Activator.CreateInstance(typeof(List<>).MakeGenericType(ChildType), array);
+                return list;
             }
 
             public List<object> ReadChildKeys(SQLiteConnection conn, object parentKey)

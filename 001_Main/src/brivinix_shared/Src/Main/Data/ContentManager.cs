@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
@@ -48,29 +49,28 @@ namespace brivinix.Src.Main.Data
 
         public async Task LoadContent()
         {
-            var poiDatabase = POIDatabaseManager.Instance.Database;
-            var pois = await poiDatabase.GetItemsAsync();
-            if (pois.Count == 0)
-            {
-                pois = new POIParser(CustomStreamReader.ReadLocalRessource("pois", "json")).Parse();
-                foreach (var poi in pois)
-                {
-                    await poiDatabase.SaveItemAsync(poi);
-                }
-            }
+            var pois = await LoadOrFill(POIDatabaseManager.Instance.Database,
+                () => new POIParser(CustomStreamReader.ReadLocalRessource("pois", "json")).Parse());
             PointsOfInterest = pois.Select(ToCategoryClass).ToList();
 
             var sectionDatabase = new SectionDatabase(DependencyService.Get<IStorageDependency>().GetDBFilePath("sections.db3"));
-            var sections = await sectionDatabase.GetItemsAsync();
-            if (sections.Count == 0)
+            Sections = await LoadOrFill(sectionDatabase,
+                () => new SectionParser(CustomStreamReader.ReadLocalRessource("sections", "json")).Parse());
+        }
+
+        // Reads the stored items; a database that is empty is first filled from the bundled data.
+        private static async Task<List<T>> LoadOrFill<T>(GeneralDatabase<T> database, Func<List<T>> parseBundled) where T : GeneralObject, new()
+        {
+            var items = await database.GetItemsAsync();
+            if (items.Count == 0)
             {
-                sections = new SectionParser(CustomStreamReader.ReadLocalRessource("sections", "json")).Parse();
-                foreach (var section in sections)
+                items = parseBundled();
+                foreach (var item in items)
                 {
-                    await sectionDatabase.SaveItemAsync(section);
+                    await database.SaveItemAsync(item);
                 }
             }
-            Sections = sections;
+            return items;
         }
 
         public IEnumerable<IPointOfInterest> GetPointsOfInterestGroup(string id)
