@@ -20,13 +20,13 @@ namespace brivinix.Tests
         [Fact]
         public void AGpsFixGivesDistancesTheDistanceSortingAndFilter()
         {
-            var screens = Phone.Run("geo 51.4170 9.6500", "tap Unterkünfte", "tap Filtern", "pick Sortierung nach Entfernung", "slide 30000", "tap Anwenden");
+            var screens = Phone.Run("tap Unterkünfte", "back", "geo 51.4170 9.6500", "tap Unterkünfte", "tap Filtern", "pick Sortierung nach Entfernung", "slide 30000", "tap Anwenden");
 
-            Assert.Contains("Hotel, Bett+Bike\n  0,22 km\n  Hotel zur Weser", screens[2]);
-            Assert.Contains("Picker Sortierung: (alphabetisch) | nach Entfernung", screens[3]);
-            Assert.Contains("Slider: 100000 of 100000\n", screens[3]);
-            Assert.Contains("30,00 km", screens[5]);
-            var near = screens[6];
+            Assert.Contains("Hotel, Bett+Bike\n  0,22 km\n  Hotel zur Weser", screens[4]);
+            Assert.Contains("Picker Sortierung: (alphabetisch) | nach Entfernung", screens[5]);
+            Assert.Contains("Slider: 100000 of 100000\n", screens[5]);
+            Assert.Contains("30,00 km", screens[7]);
+            var near = screens[8];
             Assert.Contains("[Filtern (4 von 13)]", near);
             Assert.Equal(new[] { "Hotel zur Weser", "Alte Mühle Hemeln", "Campingplatz Weserbogen", "Mühlenblick" },
                 Phone.Lines(near).Where(l => new[] { "Hotel zur Weser", "Alte Mühle Hemeln", "Campingplatz Weserbogen", "Mühlenblick", "Gästehaus Klosterblick" }.Contains(l)));

@@ -317,6 +317,7 @@ namespace brivinix.Src.Main.Presentation.Views
         {
             foreach (var poi in dataSource.groundSource)
             {
+                poi.currentDistance = -1;
                 poi.currentDistance = LocationManager.Instance.CheckDistanceToLastPosition(poi);
             }
         }
