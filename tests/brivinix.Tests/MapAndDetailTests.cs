@@ -13,11 +13,11 @@ namespace brivinix.Tests
             var screens = Phone.Run("tap Karte", "info 101");
 
             var map = screens[1];
-            Assert.Contains("[Filtern (35)]", map);
+            Assert.Contains("[Filtern (50)]", map);
             Assert.Contains("Map style: 4 rules", map);
             Assert.Equal(5, Phone.Lines(map).Count(l => l.StartsWith("Map route line:") && l.EndsWith("colour #027D9D")));
             Assert.Contains("Map marker: 101 at 51.4870,9.6030", map);
-            Assert.Contains("Map cluster: 4 places at 51.4175,9.6515", map);
+            Assert.Contains("Map cluster: 6 places at 51.4175,9.6515", map);
             Assert.DoesNotContain("Map marker: 201 ", map);
             Assert.DoesNotContain("Map marker: 107 ", map);
             Assert.StartsWith("info 101\ninfo window: Alte Mühle Hemeln\n=== DetailView: Alte Mühle Hemeln", screens[2]);
@@ -26,14 +26,14 @@ namespace brivinix.Tests
         [Fact]
         public void TheMapFilterNarrowsTheMarkersToACategory()
         {
-            var screens = Phone.Run("tap Karte", "tap Filtern", "pick Kategorie Fähre", "tap Anwenden", "tap Filtern");
+            var screens = Phone.Run("tap Karte", "tap Filtern", "pick Kategorie Veranstaltungen", "tap Anwenden", "tap Filtern");
 
-            Assert.Contains("Picker Kategorie: (Alle) | Unterkünfte | Gastronomie | Radservice | Fähre | Natur | Kultur | Lebensart", screens[2]);
-            var ferries = screens[4];
-            Assert.Contains("[Filtern (3 von 35)]", ferries);
-            Assert.Equal(new[] { "Map marker: 401", "Map marker: 402", "Map marker: 403" },
-                Phone.Lines(ferries).Where(l => l.StartsWith("Map marker") || l.StartsWith("Map cluster")).Select(l => l.Substring(0, 15)).OrderBy(l => l));
-            Assert.Contains("Picker Kategorie: Alle | Unterkünfte | Gastronomie | Radservice | (Fähre)", screens[5]);
+            Assert.Contains("Picker Kategorie: (Alle) | Unterkünfte | Gastronomie | Radservice | Fähre | Natur | Kultur | Lebensart | Veranstaltungen | Neuigkeiten und Baustellen", screens[2]);
+            var events = screens[4];
+            Assert.Contains("[Filtern (6 von 50)]", events);
+            Assert.Equal(new[] { "Map marker: 801", "Map marker: 802", "Map marker: 803", "Map marker: 804", "Map marker: 805", "Map marker: 806" },
+                Phone.Lines(events).Where(l => l.StartsWith("Map marker") || l.StartsWith("Map cluster")).Select(l => l.Substring(0, 15)).OrderBy(l => l));
+            Assert.Contains("Picker Kategorie: Alle | Unterkünfte | Gastronomie | Radservice | Fähre | Natur | Kultur | Lebensart | (Veranstaltungen) | Neuigkeiten und Baustellen", screens[5]);
         }
 
         [Fact]

@@ -31,14 +31,14 @@ namespace brivinix.Src.Main.Business
             var nature = Single<Nature>("nature", Strings.Nature);
             var culture = Single<Culture>("culture", Strings.Culture);
             var gusto = Single<Gusto>("gusto", Strings.Gusto);
+            var events = Single<Event>("event", Strings.Event);
+            var news = Single<News>("news", Strings.News);
 
             mainCategories = new List<MainCategory>
             {
-                accommodation, catering, service, ferry, nature, culture, gusto,
-                Single<Event>("event", Strings.Event),
-                Single<News>("news", Strings.News),
+                accommodation, catering, service, ferry, nature, culture, gusto, events, news,
                 Group("sight", Strings.Sight, nature, culture, gusto),
-                Group("map", Strings.Map, accommodation, catering, service, ferry, nature, culture, gusto)
+                Group("map", Strings.Map, accommodation, catering, service, ferry, nature, culture, gusto, events, news)
             };
         }
 
