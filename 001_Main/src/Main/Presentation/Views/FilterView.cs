@@ -309,11 +309,11 @@ namespace brivinix.Src.Main.Presentation.Views
         }
 
 
-        void SegueToPOISelection()
+        async void SegueToPOISelection()
         {
             var poiSelectionView = new T();
             poiSelectionView.GenericInitialize(this.mainCategory, this.dataSource);
-            Navigation.PushAsync(poiSelectionView);
+            await Navigation.PushAsync(poiSelectionView);
 			Navigation.RemovePage(this);
         }
 	}

@@ -256,9 +256,9 @@ namespace brivinix.Src.Main.Presentation.Views
             return catLayout;
         }
 
-        private void SegueToMap()
+        private async void SegueToMap()
         {
-            Navigation.PushAsync(new MapView(poiDataSource, sectionDataSource), true);
+            await Navigation.PushAsync(new MapView(poiDataSource, sectionDataSource), true);
             Navigation.RemovePage(this);
         }
     }
