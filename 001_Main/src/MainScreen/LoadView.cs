@@ -16,7 +16,7 @@ namespace brivinix.Src.Main.Presentation.Views
             var loading = ContentManager.Instance.RoutesHigh;
         }
 
-        private async Task InitialLoading()
+        private async void InitialLoading()
         {
             await ContentManager.Instance.LoadContent();
             await Task.Delay(1250);
@@ -55,7 +55,7 @@ namespace brivinix.Src.Main.Presentation.Views
 
         private async void SegueToMainMenu()
         {
-            Navigation.PushAsync(new MainMenu());
+            await Navigation.PushAsync(new MainMenu());
             Navigation.RemovePage(this);
         }
     }
