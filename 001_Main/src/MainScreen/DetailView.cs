@@ -110,8 +110,8 @@ namespace brivinix.Src.Main.Presentation.Views
             if (setupMap)
             {
                 SetupMap(mapHeight);
-                didSetupMap = true;
             }
+            didSetupMap = true;
         }
 
         private void iOSBrowserHack()
