@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
@@ -37,6 +38,11 @@ namespace brivinix.Tests
             Assert.Equal(new[] { "Etappe 1", "Etappe 2", "Etappe 3", "Etappe 4" }, sections.Select(s => s.name));
             Assert.Equal("Hann. Münden", sections[0].from.Single().name);
             Assert.Equal(sections[0].to.Single().id, sections[1].from.Single().id);
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            var start = new SectionParser(CustomStreamReader.ReadLocalRessource("sections", "json")).Parse()[0].from.Single().mapPositionPoint;
+            CultureInfo.CurrentCulture = culture;
+            Assert.Equal(new[] { 51.4167, 9.65 }, new[] { start.Latitude, start.Longitude });
 
             var routes = RouteParser.ParseHigh();
             Assert.Equal(5, routes.Count);
@@ -65,6 +71,17 @@ namespace brivinix.Tests
             repository.RemoveAllFilters();
             Assert.Equal(13, repository.source.Count);
             Assert.Equal("Alte Mühle Hemeln", repository.source.First().name);
+        }
+
+        [Fact]
+        public void TheNameTextAndTeaserFiltersPassOverAPlaceWithoutThatText()
+        {
+            var places = Places();
+            places.Add(new Accomodation());
+
+            Assert.Equal("Pension Porta", new POINameFilter("porta").Apply(places).Single().name);
+            Assert.Equal("Pension Porta", new POITeaserFilter("wittekind").Apply(places).Single().name);
+            Assert.Equal("Pension Porta", new POITextFilter("ladestation").Apply(places).Single().name);
         }
 
         [Fact]

@@ -18,7 +18,7 @@ namespace brivinix.Src.Main.Business
 
         public List<IPointOfInterest> Apply(List<IPointOfInterest> input)
         {
-            return input.Where(x => x.name.ToLower().Contains(filterString.ToLower())).ToList();
+            return input.Where(x => x.name != null && x.name.ToLower().Contains(filterString.ToLower())).ToList();
         }
 
         public override int GetHashCode()

@@ -17,7 +17,7 @@ namespace brivinix.Src.Main.Business
 
         public List<IPointOfInterest> Apply(List<IPointOfInterest> input)
         {
-            return input.Where(x => x.teaser.ToLower().Contains(filterString.ToLower())).ToList();
+            return input.Where(x => x.teaser != null && x.teaser.ToLower().Contains(filterString.ToLower())).ToList();
         }
 
         public override int GetHashCode()

@@ -18,7 +18,7 @@ namespace brivinix.Src.Main.Business
 
         public List<IPointOfInterest> Apply(List<IPointOfInterest> input)
         {
-            return input.Where(x => x.text.ToLower().Contains(filterString.ToLower())).ToList();
+            return input.Where(x => x.text != null && x.text.ToLower().Contains(filterString.ToLower())).ToList();
         }
 
         public override int GetHashCode()

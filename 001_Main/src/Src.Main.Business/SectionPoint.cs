@@ -4,6 +4,7 @@ using Xamarin.Forms.Maps;
 using brivinix.Main.Business;
 using SQLite;
 using System.Linq;
+using System.Globalization;
 
 namespace brivinix.Src.Main.Business
 {
@@ -14,7 +15,7 @@ namespace brivinix.Src.Main.Business
             {
                 String[] test = Convert.ToString(value).Split(',');
                 if (test.Length == 2)
-                    _position = new Position(Convert.ToDouble(test.First()), Convert.ToDouble(test.Last()));
+                    _position = new Position(Convert.ToDouble(test.First(), CultureInfo.InvariantCulture), Convert.ToDouble(test.Last(), CultureInfo.InvariantCulture));
             }  }
 
         private string _id;
