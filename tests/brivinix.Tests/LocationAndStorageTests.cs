@@ -46,6 +46,7 @@ namespace brivinix.Tests
             Assert.Equal(LocationManager.DistanceResult.Fail, await LocationManager.CheckDistance(new Point(51.4195, 9.6480)));
             Assert.Equal("Lat.: " + 51.4185 + " Long.:" + 9.6484, await LocationManager.GetGeoLocation());
             GeolocatorImplementation.Fix = null;
+            Assert.Equal("Lat.: " + 51.4185 + " Long.:" + 9.6484, await LocationManager.GetGeoLocation());
         }
 
         [Fact]

@@ -104,7 +104,7 @@ namespace brivinix.Src.Main.Business
             }
             catch (Exception ex)
             {
-                throw new Exception();
+                throw;
             }
         }
 
@@ -124,7 +124,7 @@ namespace brivinix.Src.Main.Business
             }
             catch (Exception ex)
             {
-                throw new Exception();
+                throw;
             }
         }
 
@@ -159,7 +159,7 @@ namespace brivinix.Src.Main.Business
                 exception.Length.ToString();
             }
 
-            return new Position();
+            return lastPosition;
         }
 
         public static async Task<String> GetGeoLocation()
