@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
+using SQLite;
 using Xunit;
 
 namespace brivinix.Tests
@@ -103,6 +105,15 @@ namespace brivinix.Tests
             AssertInOrder(screens[2], "Neue Wegweiser auf Etappe 2", "Rastplatz Heinsen eröffnet", "Saisonstart der Weserfähren", "Aktuelle Hinweise");
             Assert.DoesNotContain("[mehr Anzeigen]", screens[2]);
             Assert.Contains("=== DetailView: Umleitung bei Grohnde", screens[3]);
+
+            var folder = Phone.NewDataFolder();
+            Phone.RunIn(folder);
+            using (var sections = new SQLiteConnection(Path.Combine(folder, "Documents", "sections.db3")))
+            {
+                sections.Execute("update Section set name = ? where id = ?", "Etappe 2", "3");
+            }
+            AssertInOrder(Phone.RunIn(folder, "tap Neuigkeiten und Baustellen")[1], "Abschnitt: Etappe 2\n  [01.03.31 - 31.07.31: Baustelle Weserbrücke Höxter]",
+                "Herstelle]\n  Abschnitt: Etappe 2\n  [01.06.31 - 15.08.31: Umleitung bei Grohnde]", "Abschnitt: Etappe 4");
         }
 
         [Fact]

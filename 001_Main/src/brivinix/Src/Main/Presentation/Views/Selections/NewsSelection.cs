@@ -67,7 +67,7 @@ namespace brivinix.Src.Main.Presentation.Views
 
         private List<string> GetSortedKeys(List<string> input)
         {
-            SortedDictionary<string, string> dict = new SortedDictionary<string, string>();
+            SortedDictionary<(string, string), string> dict = new SortedDictionary<(string, string), string>();
 
             foreach (var key in input)
             {
@@ -83,10 +83,10 @@ namespace brivinix.Src.Main.Presentation.Views
 
                 }
 
-                dict.Add(sectionName, key);
+                dict.Add((sectionName, key), key);
             }
 
-            List<string> names = dict.Keys.ToList();
+            List<(string, string)> names = dict.Keys.ToList();
             names = names.OrderBy(o => o).ToList();
 
             List<string> output = new List<string>();
