@@ -42,7 +42,10 @@ namespace brivinix.Src.Main.Presentation.Views
 
             browser.Navigated += (object sender, WebNavigatedEventArgs e) =>
             {
-                browser.Source = HtmlManager.GetLocalWebSource(LoadHtml());
+                if (Device.RuntimePlatform == "Android")
+                {
+                    browser.Source = HtmlManager.GetLocalWebSource(LoadHtml());
+                }
             };
 
             Content = browser;
