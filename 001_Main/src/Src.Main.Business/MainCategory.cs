@@ -30,7 +30,7 @@ namespace brivinix.Src.Main.Business
 
         public override bool Equals(object obj)
         {
-            return id.GetHashCode() == ((MainCategory)obj).id.GetHashCode();
+            return obj is MainCategory && id == ((MainCategory)obj).id;
         }
     }
 }

@@ -32,7 +32,7 @@ namespace brivinix.Src.Main.Business
 
 		public override bool Equals(object obj)
 		{
-			return id.GetHashCode() == ((Section)obj).id.GetHashCode();
+			return obj is Section && id == ((Section)obj).id;
 		}
 
     }
