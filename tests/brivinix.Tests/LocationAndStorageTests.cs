@@ -1,6 +1,6 @@
+using System;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Threading.Tasks;
 using brivinix.Droid;
 using brivinix.Main.Business;
@@ -88,7 +88,7 @@ namespace brivinix.Tests
         }
 
         [Fact]
-        public void StorageDependencyKeepsFilesInThePersonalFolder()
+        public async Task StorageDependencyKeepsFilesInThePersonalFolder()
         {
             InProcess.Ready();
             var storage = new StorageDependency();
@@ -96,9 +96,9 @@ namespace brivinix.Tests
             Assert.Equal(Path.Combine(InProcess.PersonalFolder, "pois.db3"), storage.GetDBFilePath("pois.db3"));
             var path = storage.GetFilePath("marker", ".png");
             Assert.Equal(Path.Combine(InProcess.PersonalFolder, "marker.png"), path);
-            storage.StoreFileByteArray(new byte[] { 1, 2, 3 }, "marker", ".png");
-            SpinWait.SpinUntil(() => File.Exists(path) && new FileInfo(path).Length == 3, 5000);
+            await storage.StoreFileByteArray(new byte[] { 1, 2, 3 }, "marker", ".png");
             Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(path));
+            await Assert.ThrowsAnyAsync<Exception>(() => storage.StoreFileByteArray(new byte[] { 1 }, "missing/marker", ".png"));
         }
     }
 }

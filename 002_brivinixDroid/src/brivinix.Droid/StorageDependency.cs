@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading.Tasks;
 using brivinix.Src.Main.Data;
 using Java.IO;
 
@@ -20,7 +21,7 @@ namespace brivinix.Droid
         /// <param name="inputArray">Byte Array aus Datenbank</param>
         /// <param name="ID">ID der Datei</param>
         /// <param name="Type">Dateierweiterung</param>
-        public async void StoreFileByteArray(byte[] inputArray, string ID, string Type)
+        public async Task StoreFileByteArray(byte[] inputArray, string ID, string Type)
         {
             string picturePath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
             string FileName = Path.Combine(picturePath, ID + Type);

@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 
 namespace brivinix.Src.Main.Data
 {
@@ -6,7 +7,7 @@ namespace brivinix.Src.Main.Data
     {
 
         String GetFilePath(String ID, String Type);
-		void StoreFileByteArray(byte[] inputArray, String ID, String Type);
+		Task StoreFileByteArray(byte[] inputArray, String ID, String Type);
         String GetDBFilePath(String ID);
         String GetBaseUrl();
     }
