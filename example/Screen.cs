@@ -58,7 +58,7 @@ namespace brivinix.Phone
                 case SearchBar searchBar:
                     return new[] { "SearchBar: " + (string.IsNullOrEmpty(searchBar.Text) ? "(" + searchBar.Placeholder + ")" : searchBar.Text) };
                 case Image image:
-                    return new[] { "Image: " + image.Source?.File };
+                    return new[] { "Image: " + (image.Source as FileImageSource)?.File };
                 case ActivityIndicator indicator when indicator.IsRunning:
                     return new[] { "(loading…)" };
                 case WebView webView:
@@ -113,7 +113,10 @@ namespace brivinix.Phone
             }
             if (map.Style != null)
             {
-                yield return "Map style: " + JsonDocument.Parse(map.Style.Json).RootElement.GetArrayLength() + " rules";
+                using (var style = JsonDocument.Parse(map.Style.Json))
+                {
+                    yield return "Map style: " + style.RootElement.GetArrayLength() + " rules";
+                }
             }
             foreach (var line in map.Polylines)
             {

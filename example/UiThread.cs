@@ -14,9 +14,17 @@ namespace brivinix.Phone
             queue.Add(() => callback(state));
         }
 
+        // Work sent from another thread runs on the UI thread in its turn; the sender waits for it.
         public override void Send(SendOrPostCallback callback, object state)
         {
-            callback(state);
+            if (Current == this)
+            {
+                callback(state);
+                return;
+            }
+            using var done = new ManualResetEventSlim();
+            Post(s => { callback(s); done.Set(); }, state);
+            done.Wait();
         }
 
         public bool RunNext(int waitMilliseconds)

@@ -160,14 +160,17 @@ namespace Xamarin.Forms
         }
     }
 
-    public class ImageSource
+    public abstract class ImageSource
     {
-        public string File { get; set; }
-
         public static implicit operator ImageSource(string file)
         {
-            return new ImageSource { File = file };
+            return new FileImageSource { File = file };
         }
+    }
+
+    public class FileImageSource : ImageSource
+    {
+        public string File { get; set; }
     }
 
     public class Image : View
