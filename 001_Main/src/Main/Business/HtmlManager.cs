@@ -22,7 +22,7 @@ namespace brivinix.Main.Business
 
         public HtmlManager(IPointOfInterest poi)
         {
-            this.poi = this.poi = POIConverter<PointOfInterest>.Convert(poi);
+            this.poi = POIConverter<PointOfInterest>.Convert(poi);
         }
 
         string GenerateLink () {

@@ -11,9 +11,7 @@ namespace brivinix.Main.Data
             var httpClient = new HttpClient();
             httpClient.MaxResponseContentBufferSize = 256000*100;
 
-            Uri uri = new Uri(String.Format(urlString, new object[0]));
-
-            string helpErrorString = "";
+            Uri uri = new Uri(urlString);
 
             try
             {
@@ -29,10 +27,6 @@ namespace brivinix.Main.Data
             }
             catch (Exception e)
             {
-                helpErrorString = e.Message;
-            }
-            finally {
-                helpErrorString = "";
             }
 
             return "";

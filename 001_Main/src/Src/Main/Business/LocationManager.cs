@@ -71,11 +71,11 @@ namespace brivinix.Src.Main.Business
                     return DistanceResult.NoPermission;
                 }
 
-                Position playerPosition = await GetCurrentPositionAsync();
+                Position currentPosition = await GetCurrentPositionAsync();
 
                 var locationDependency = DependencyService.Get<ILocationDependency>();
 
-                double distance = locationDependency.GetDistance(position, new Point(playerPosition.Latitude, playerPosition.Longitude));
+                double distance = locationDependency.GetDistance(position, new Point(currentPosition.Latitude, currentPosition.Longitude));
 
                 return distance < 50 ? DistanceResult.Success : DistanceResult.Fail;
             }
@@ -90,7 +90,6 @@ namespace brivinix.Src.Main.Business
             if (inputPoi.currentDistance > -1)
                 return inputPoi.currentDistance;
 
-            var inputPosition = inputPoi.mapPositionPoint;
             if (LastPosition == null || !IsLocationAvailable() || (Math.Abs(inputPoi.mapPositionPoint.Latitude) + Math.Abs(inputPoi.mapPositionPoint.Longitude)) <= 0 || lastPosition == null)
                 return DistanceManager.MaxDistance;
             return DependencyService.Get<ILocationDependency>().GetDistance(new Xamarin.Forms.Point(LastPosition.Latitude, LastPosition.Longitude), new Xamarin.Forms.Point(inputPoi.mapPositionPoint.Latitude, inputPoi.mapPositionPoint.Longitude));
@@ -130,8 +129,6 @@ namespace brivinix.Src.Main.Business
 
         public static async Task<Position> GetAndStoreCurrentPosition()
         {
-            String exception = "";
-
             try
             {
                 Position position = await GetCurrentPositionAsync();
@@ -152,11 +149,6 @@ namespace brivinix.Src.Main.Business
             }
             catch (Exception ex)
             {
-                exception = ex.Message;
-            }
-            finally
-            {
-                exception.Length.ToString();
             }
 
             return lastPosition;

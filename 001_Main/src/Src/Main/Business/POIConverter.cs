@@ -28,15 +28,14 @@ namespace brivinix.Src.Main.Business
             return converted;
         }
 
-        public static void TransmitAttributes(T poi_1, T poi_2)
+        public static void TransmitAttributes(T source, T target)
         {
             var fields = typeof(T).GetFields();
-            var converted = new T();
             foreach (var property in fields)
             {
                 if(property.Name != "id")
                 {
-                    property.SetValue(poi_2, property.GetValue(poi_1));
+                    property.SetValue(target, property.GetValue(source));
                 }
             }
         }

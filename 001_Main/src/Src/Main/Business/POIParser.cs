@@ -34,11 +34,10 @@ namespace brivinix.Src.Main.Business
             List<PointOfInterest> pointOfInterests = new List<PointOfInterest>();
             try
             {
-                JObject jO = JObject.Parse(parseString);
+                JObject baseObject = JObject.Parse(parseString);
 
-                JToken jT = (JToken)jO.SelectToken("pois");
-                JArray pOIArray = (JArray)jT;
-                return ExtractCore(pOIArray);
+                JArray poisArray = (JArray)baseObject.SelectToken("pois");
+                return ExtractCore(poisArray);
             }
             catch (Exception e)
             {
@@ -55,8 +54,6 @@ namespace brivinix.Src.Main.Business
         {
             List<PointOfInterest> pointOfInterests = new List<PointOfInterest>();
 
-            string error = "";
-
             try
             {
 
@@ -65,7 +62,6 @@ namespace brivinix.Src.Main.Business
             }
             catch (Exception e)
             {
-                error = e.Message;
             }
             return pointOfInterests;
 

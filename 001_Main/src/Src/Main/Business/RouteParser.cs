@@ -18,7 +18,7 @@ namespace brivinix.Src.Main.Business
 
         public static List<List<Position>> ParseHigh()
         {
-            List<List<Position>> returnings = new List<List<Position>>();
+            List<List<Position>> routes = new List<List<Position>>();
             string jsonInput = Data.CustomStreamReader.ReadLocalRessource("sectionsHigh", "json");
             try
             {
@@ -29,23 +29,23 @@ namespace brivinix.Src.Main.Business
                         List<Position> subList = new List<Position>();
                         foreach (JArray item in trackList)
                         {
-                            double longt = (double)item.ElementAt(1).ToObject(typeof(double));
-                            double lat = (double)item.ElementAt(0).ToObject(typeof(double));
-                            subList.Add(new Position(lat, longt));
+                            double lon = item.ElementAt(1).ToObject<double>();
+                            double lat = item.ElementAt(0).ToObject<double>();
+                            subList.Add(new Position(lat, lon));
                         }
-                        returnings.Add(subList);
+                        routes.Add(subList);
                     }
                 }
             }
             catch (Exception)
             {
             }
-            return returnings;
+            return routes;
         }
 
         public static List<List<Position>> ParseLow()
         {
-            List<List<Position>> returnings = new List<List<Position>>();
+            List<List<Position>> routes = new List<List<Position>>();
             string jsonInput = Data.CustomStreamReader.ReadLocalRessource("sectionsLow", "json");
             try
             {
@@ -55,17 +55,17 @@ namespace brivinix.Src.Main.Business
                     List<Position> subList = new List<Position>();
                     foreach (JObject trackpoint in trackpoints)
                     {
-                        double lat = (double)trackpoint.SelectToken("lat").ToObject(typeof(double));
-                        double lon = (double)trackpoint.SelectToken("lon").ToObject(typeof(double));
+                        double lat = trackpoint.SelectToken("lat").ToObject<double>();
+                        double lon = trackpoint.SelectToken("lon").ToObject<double>();
                         subList.Add(new Position(lat, lon));
                     }
-                    returnings.Add(subList);
+                    routes.Add(subList);
                 }
             }
             catch (Exception)
             {
             }
-            return returnings;
+            return routes;
         }
     }
 

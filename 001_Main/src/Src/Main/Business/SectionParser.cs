@@ -15,32 +15,32 @@ namespace brivinix.Src.Main.Business
         }
         public List<Section> Parse()
         {
-            List<Section> input = new List<Section>();
+            List<Section> sections = new List<Section>();
             try
             {
                 JObject baseObject = JObject.Parse(parseString);
 
-                JArray categoryArray = (JArray)baseObject.SelectToken("sections");
-                return ExtractCore(categoryArray);
+                JArray sectionsArray = (JArray)baseObject.SelectToken("sections");
+                return ExtractCore(sectionsArray);
             }
             catch (Exception ex)
             {
-                return input;
+                return sections;
             }
         }
 
-        public List<Section> ExtractCore(JArray poisArray)
+        public List<Section> ExtractCore(JArray sectionsArray)
         { 
-            List<Section> input= new List<Section>(); ;
+            List<Section> sections = new List<Section>();
             try
             {
-                input = poisArray.ToObject<List<Section>>();
-                return input;
+                sections = sectionsArray.ToObject<List<Section>>();
+                return sections;
 
             }
             catch (Exception ex)
             {
-                return input;
+                return sections;
             }
         }
 

@@ -26,39 +26,39 @@ namespace brivinix.Src.Main.Data
 
         public void CreateDB(string ID)
         {
-            GeneralDatabase<T>.Database = new SQLiteAsyncConnection(ID);
+            Database = new SQLiteAsyncConnection(ID);
             this.databasePath = ID;
-            GeneralDatabase<T>.Database.CreateTableAsync<T>().Wait();
+            Database.CreateTableAsync<T>().Wait();
         }
 
         public Task<List<T>> GetItemsAsync()
         {
-            return GeneralDatabase<T>.Database.GetAllWithChildrenAsync<T>(null, true);
+            return Database.GetAllWithChildrenAsync<T>(null, true);
         }
 
         public Task<T> GetItemAsync(string ID)
         {
-            return GeneralDatabase<T>.Database.GetWithChildrenAsync<T>(ID, true);
+            return Database.GetWithChildrenAsync<T>(ID, true);
         }
 
         public Task SaveItemAsync(T item)
         {
-            return GeneralDatabase<T>.Database.InsertOrReplaceWithChildrenAsync(item, true);
+            return Database.InsertOrReplaceWithChildrenAsync(item, true);
         }
 
         public Task SaveItemAsyncWithChildren(T item)
         {
-            return GeneralDatabase<T>.Database.InsertOrReplaceWithChildrenAsync(item, true);
+            return Database.InsertOrReplaceWithChildrenAsync(item, true);
         }
 
         public Task UpdateItemAsync(T item)
         {
-            return GeneralDatabase<T>.Database.UpdateAsync(item);
+            return Database.UpdateAsync(item);
         }
 
         public Task DeleteItemAsync(T item)
         {
-            return GeneralDatabase<T>.Database.DeleteAsync(item, true);
+            return Database.DeleteAsync(item, true);
         }
     }
 }
