@@ -6,7 +6,7 @@ namespace brivinix.Main.Presentation.UIElements
     {
         public static string MainFont {
 			get {
-				if (Device.RuntimePlatform == "Android") {
+				if (Device.RuntimePlatform == Device.Android) {
 					return "fonts/klavika_regular.ttf#Klavika-Regular";
 				} else {
 					return "Klavika-Regular";
@@ -18,7 +18,7 @@ namespace brivinix.Main.Presentation.UIElements
         {
             get
             {
-                if (Device.RuntimePlatform == "Android")
+                if (Device.RuntimePlatform == Device.Android)
                 {
                     return "fonts/klavika_bold.ttf#Klavika-Bold";
                 }
@@ -33,7 +33,7 @@ namespace brivinix.Main.Presentation.UIElements
         {
             get
             {
-                if (Device.RuntimePlatform == "Android")
+                if (Device.RuntimePlatform == Device.Android)
                 {
                     return "fonts/glyphicons-halflings-regular.ttf#GLYPHICONSHalflings-Regular";
                 }
@@ -48,12 +48,12 @@ namespace brivinix.Main.Presentation.UIElements
 			get { return Color.FromHex("#027d9d"); }
 		}
 
-        public static Color DarkSandColorColor
+        public static Color DarkSandColor
         {
             get { return Color.FromHex("#8a6d3c"); }
         }
 
-        public static Color LightSandColorColor
+        public static Color LightSandColor
         {
             get { return Color.FromHex("#fcf9e3"); }
         }

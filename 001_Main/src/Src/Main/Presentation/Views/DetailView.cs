@@ -76,7 +76,7 @@ namespace brivinix.Src.Main.Presentation.Views
                 browser.PropertyChanged += BrowserPropertyChanged;
                 innerStackLayout.Children.Add(browser);
                 scrollView.Content = innerStackLayout;
-                if (Device.RuntimePlatform == "iOS")
+                if (Device.RuntimePlatform == Device.iOS)
                 {
                     Content = browser;
                 }
@@ -102,7 +102,7 @@ namespace brivinix.Src.Main.Presentation.Views
                 return;
             }
 
-            if (Device.RuntimePlatform == "iOS")
+            if (Device.RuntimePlatform == Device.iOS)
             {
                 iOSBrowserHack();
             }
@@ -151,14 +151,14 @@ namespace brivinix.Src.Main.Presentation.Views
                 Address = poi.teaser
             };
             map.PinContainer.Add(pin);
-            CustomPin pin2 = new CustomPin
+            CustomPin customPin = new CustomPin
             {
                 Type = PinType.Place,
                 Position = poi.mapPositionPoint,
                 Label = poi.id,
                 Address = poi.teaser
             };
-            map.CustomPins.Add(pin2);
+            map.CustomPins.Add(customPin);
         }
 
         private void SetMapRegion()
@@ -175,7 +175,7 @@ namespace brivinix.Src.Main.Presentation.Views
 
         private void BrowserNavigating(object sender, WebNavigatingEventArgs ne)
         {
-            if (Device.RuntimePlatform == "Android")
+            if (Device.RuntimePlatform == Device.Android)
             {
                 ne.Cancel = true;
                 return;
@@ -194,7 +194,7 @@ namespace brivinix.Src.Main.Presentation.Views
 
         private void BrowserNavigated(object sender, WebNavigatedEventArgs e)
         {
-            if (Device.RuntimePlatform == "Android")
+            if (Device.RuntimePlatform == Device.Android)
             {
                 Device.OpenUri(new System.Uri(e.Url));
             }

@@ -52,7 +52,7 @@ namespace brivinix.Src.Main.Presentation.Views
 				BackgroundColor = Styles.PrimaryColor,
 				HorizontalOptions = LayoutOptions.CenterAndExpand,
 				VerticalOptions = LayoutOptions.Start,
-				Text = "Anwenden",
+				Text = Strings.Apply,
 				TextColor = Color.White,
 				Margin = new Thickness(0,42,0,0)
 			};
@@ -81,17 +81,17 @@ namespace brivinix.Src.Main.Presentation.Views
 		{
 			var label = new Label
 			{
-				Text = "Streckenabschnitt",
+				Text = Strings.Section,
 				TextColor = Styles.PrimaryColor,
 				HorizontalOptions = LayoutOptions.StartAndExpand
 			};
 
 			var picker = new Picker
 			{
-				Title = "Streckenabschnitt",
+				Title = Strings.Section,
 				VerticalOptions = LayoutOptions.CenterAndExpand
 			};
-			picker.Items.Add("Alle");
+			picker.Items.Add(Strings.All);
 			foreach (var section in routeSections)
 			{
 				picker.Items.Add(section.name + " - " + section.fullname);
@@ -122,17 +122,17 @@ namespace brivinix.Src.Main.Presentation.Views
 		{
 			var label = new Label
 			{
-				Text = "Unterkategorie",
+				Text = Strings.SubCategory,
 				TextColor = Styles.PrimaryColor,
 				HorizontalOptions = LayoutOptions.StartAndExpand
 			};
 
 			var picker = new Picker
 			{
-				Title = "Unterkategorie",
+				Title = Strings.SubCategory,
 				VerticalOptions = LayoutOptions.CenterAndExpand
 			};
-			picker.Items.Add("Alle");
+			picker.Items.Add(Strings.All);
 			foreach (var sub in subCategories)
 			{
 				picker.Items.Add(sub);

@@ -42,7 +42,7 @@ namespace brivinix.Src.Main.Presentation.Views
 
             browser.Navigated += (object sender, WebNavigatedEventArgs e) =>
             {
-                if (Device.RuntimePlatform == "Android")
+                if (Device.RuntimePlatform == Device.Android)
                 {
                     browser.Source = HtmlManager.GetLocalWebSource(LoadHtml());
                 }

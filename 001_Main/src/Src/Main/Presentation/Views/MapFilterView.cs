@@ -60,10 +60,10 @@ namespace brivinix.Src.Main.Presentation.Views
             {
                 foreach (var sectionId in poi.atSections)
                 {
-                    var normalSection = ContentManager.Instance.Sections.Find(x => x.id == sectionId);
-                    if (normalSection != null)
+                    var section = ContentManager.Instance.Sections.Find(x => x.id == sectionId);
+                    if (section != null)
                     {
-                        sortedSections.Add(normalSection);
+                        sortedSections.Add(section);
                     }
                 }
             }
@@ -191,9 +191,9 @@ namespace brivinix.Src.Main.Presentation.Views
 
             picker.Items.Add(Strings.All);
 
-            foreach (var routeId in routeSections)
+            foreach (var section in routeSections)
             {
-                picker.Items.Add(routeId.name + " - " + routeId.fullname);
+                picker.Items.Add(section.name + " - " + section.fullname);
             }
 
             picker.SelectedIndex = sectionSelection;

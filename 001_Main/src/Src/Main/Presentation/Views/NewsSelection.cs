@@ -52,7 +52,7 @@ namespace brivinix.Src.Main.Presentation.Views
         protected override List<View> GetFooterViews()
         {
             List<View> views = base.GetFooterViews();
-            var alertDict = GetAlterDict();
+            var alertDict = GetAlertDict();
 
             var alertView = GetAlertView(alertDict);
             views.Add(alertView);
@@ -104,7 +104,7 @@ namespace brivinix.Src.Main.Presentation.Views
 
             var alertStack = new StackLayout
             {
-                BackgroundColor = Styles.LightSandColorColor,
+                BackgroundColor = Styles.LightSandColor,
                 Margin = margin,
                 VerticalOptions = LayoutOptions.CenterAndExpand,
             };
@@ -120,7 +120,7 @@ namespace brivinix.Src.Main.Presentation.Views
             var alertDescription = new Label
             {
                 Text = Strings.NewsSelectionAlertViewDescription,
-                TextColor = Styles.DarkSandColorColor,
+                TextColor = Styles.DarkSandColor,
             };
 
             alertStack.Children.Add(alertTitle);
@@ -143,7 +143,7 @@ namespace brivinix.Src.Main.Presentation.Views
                 var sectionTitle = new Label
                 {
                     Text = Strings.SectionShort + ": " + sectionName,
-                    TextColor = Styles.DarkSandColorColor,
+                    TextColor = Styles.DarkSandColor,
                     FontAttributes = FontAttributes.Bold
                 };
                 alertStack.Children.Add(sectionTitle);
@@ -169,7 +169,7 @@ namespace brivinix.Src.Main.Presentation.Views
                 CornerRadius = 5,
                 Content = alertStack,
                 HasShadow = false,
-                BackgroundColor = Styles.LightSandColorColor,
+                BackgroundColor = Styles.LightSandColor,
             };
             return alertFrame;
         }
@@ -181,7 +181,7 @@ namespace brivinix.Src.Main.Presentation.Views
             return start + " - " + end + ": " + poi.name;
         }
 
-        Dictionary<string, List<IPointOfInterest>> GetAlterDict()
+        Dictionary<string, List<IPointOfInterest>> GetAlertDict()
         {
             var alertDict = new Dictionary<string, List<IPointOfInterest>>();
 
