@@ -48,7 +48,7 @@ namespace Android.OS
     {
     }
 
-    public enum BuildVersionCodes { P = 28 }
+    public enum BuildVersionCodes { N = 24, P = 28 }
 
     public static class Build
     {

@@ -139,7 +139,6 @@ namespace brivinix.Droid
 
         private void DrawRoutes()
         {
-            Color primColor = Color.Rgb((int)(Styles.PrimaryColor.R * 255), (int)(Styles.PrimaryColor.G * 255), (int)(Styles.PrimaryColor.B * 255));
             foreach (var line in PolylineRepository.Instance.PolyLinesHigh)
             {
                 
@@ -307,7 +306,7 @@ namespace brivinix.Droid
 
 
         // This method is called right before the cluster item(marker) are about to be rendered.
-        protected override void OnBeforeClusterItemRendered(Java.Lang.Object p0, MarkerOptions markerOptions)
+        protected override void OnBeforeClusterItemRendered(Java.Lang.Object item, MarkerOptions markerOptions)
         {
             MarkerMainLabel.Text = markerOptions.Title;
             markerOptions.SetIcon(BitmapDescriptorFactory.FromResource(Resource.Drawable.primarymarker));
@@ -315,9 +314,9 @@ namespace brivinix.Droid
         }
 
         // This method is called right before the cluster (group of markers) are about to be rendered.
-        protected override void OnBeforeClusterRendered(Com.Google.Maps.Android.Clustering.ICluster p0, MarkerOptions markerOptions)
+        protected override void OnBeforeClusterRendered(Com.Google.Maps.Android.Clustering.ICluster cluster, MarkerOptions markerOptions)
         {
-            string value = p0.Size.ToString();
+            string value = cluster.Size.ToString();
             ClusterLabel.Text = value;
             iconGeneratorForMarkerGroup.SetContentView(clusterLayout);
             // Make a BitMap.

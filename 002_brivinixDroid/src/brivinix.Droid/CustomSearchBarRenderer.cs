@@ -17,7 +17,7 @@ namespace brivinix.Droid
             {
                 return;
             }
-            if ((int)Android.OS.Build.VERSION.SdkInt >= 24)
+            if (Android.OS.Build.VERSION.SdkInt >= Android.OS.BuildVersionCodes.N)
             {
                 //erspart einem die einstellung der Radii 
                 Element.HeightRequest = 42;

@@ -23,8 +23,8 @@ namespace brivinix.Droid
         /// <param name="Type">Dateierweiterung</param>
         public async Task StoreFileByteArray(byte[] inputArray, string ID, string Type)
         {
-            string picturePath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-            string FileName = Path.Combine(picturePath, ID + Type);
+            string personalPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+            string FileName = Path.Combine(personalPath, ID + Type);
 
             using (var fileoutput = new FileOutputStream(FileName))
             {
@@ -35,15 +35,15 @@ namespace brivinix.Droid
 
         public string GetFilePath(string ID, string Type)
         {
-            string picturePath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-            string FileName = Path.Combine(picturePath, ID + Type);
+            string personalPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+            string FileName = Path.Combine(personalPath, ID + Type);
             return FileName;
         }
 
         public string GetDBFilePath(string ID)
         {
-            string picturePath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-            return Path.Combine(picturePath, ID);
+            string personalPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+            return Path.Combine(personalPath, ID);
         }
 
         public string GetBaseUrl()
