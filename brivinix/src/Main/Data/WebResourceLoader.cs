@@ -25,7 +25,7 @@ namespace brivinix.Main.Data
                     throw new Exception();
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
             }
 

@@ -147,7 +147,7 @@ namespace brivinix.Src.Main.Business
                         return await GetLastKnownPositionAsync();
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
 

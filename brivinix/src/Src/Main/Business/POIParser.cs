@@ -60,7 +60,7 @@ namespace brivinix.Src.Main.Business
                 pointOfInterests = poisArray.ToObject<List<PointOfInterest>>();
                 return pointOfInterests;
             }
-            catch (Exception e)
+            catch (Exception)
             {
             }
             return pointOfInterests;
